@@ -35,6 +35,8 @@ namespace EvneRia
         private void btnMsgBox_Click(object sender, EventArgs e)
         {
             MsgOnFlag = 0;
+            // Mono ends a modal loop only on Close, not when the form is disposed.
+            Close();
             Dispose();
         }
 

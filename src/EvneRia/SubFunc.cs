@@ -108,8 +108,8 @@ namespace EvneRia
         #region WriteStringData13ToRam
         /// <summary>
         /// Rebuilds the record as its first 7 characters, then stringdata, then the 6 characters
-        /// from offset 32. A record shorter than 38 characters or an index out of range leaves it
-        /// unchanged without notice.
+        /// from offset 33, after the 26 field characters. A record shorter than 39 characters or an
+        /// index out of range leaves it unchanged without notice.
         /// </summary>
         public static void WriteStringData13ToRam(string stringdata, int startAddress)
         {
@@ -117,7 +117,7 @@ namespace EvneRia
             int TempDataIndex2 = startAddress / 13;
             try
             {
-                StrTemp2 = ChSetForm.FileAllCotent[TempDataIndex2].Substring(32, 6);
+                StrTemp2 = ChSetForm.FileAllCotent[TempDataIndex2].Substring(33, 6);
                 StrTemp2 = stringdata + StrTemp2;
                 ChSetForm.FileAllCotent[TempDataIndex2] = ChSetForm.FileAllCotent[TempDataIndex2].Substring(0, 7) + StrTemp2;
             }

@@ -121,6 +121,7 @@ namespace EvneRia
         private static int transmitOffsetData = 0;
 
         private SerialPort sp1 = new SerialPort();
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         /// <summary>
         /// Starts at 128 bytes and is grown in Sp1_DataReceived when needed.
@@ -133,9 +134,9 @@ namespace EvneRia
 
         public string[,] ErrorMessages_ChEn =
         {
-                { "Error processing data: ", "处理数据时出错：" },
-                { "Error sending data: ", "发送数据时出错：" },
-                { "Failed to initialize serial port: ", "初始化串口失败：" }
+                { "处理数据时出错：", "Error processing data: " },
+                { "发送数据时出错：", "Error sending data: " },
+                { "初始化串口失败：", "Failed to initialize serial port: " }
         };
         public spComForm(DataManager dataManager, MainForm mainForm)
         {
@@ -706,6 +707,16 @@ namespace EvneRia
         /// </summary>
         private void SerialTimer1_Tick(object sender, EventArgs e)
         {
+            // Mono's SerialPort never raises DataReceived, so there the timer hands on the bytes
+            // that are waiting. A session that this ends has closed the port.
+            if (IsMono && sp1.IsOpen && sp1.BytesToRead > 0)
+            {
+                Sp1_DataReceived(sp1, null);
+                if (!sp1.IsOpen)
+                {
+                    return;
+                }
+            }
             // Step 0 resends the opening sequence once the count falls below 20, which is 11 ticks
             // (about 220 ms) after the last send. FistCatchNum starts at 1, so there are 4
             // resends, and the fifth silent wait ends in First Catch Timeout. In step 0 the count
