@@ -13,8 +13,8 @@ using EvneRia;
 namespace TALLERIO.Tests
 {
     /// <summary>
-    /// The real main window, started in a folder of its own on the given settings file. It closes
-    /// the modal message boxes that the program shows and keeps their texts in Messages.
+    /// The real main window, started in a folder of its own on the given settings file. It presses
+    /// OK in the modal message boxes that the program shows and keeps their texts in Messages.
     /// </summary>
     internal sealed class App : IDisposable
     {
@@ -108,7 +108,7 @@ namespace TALLERIO.Tests
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
             {
                 Messages.Add(string.Join(" ", box.Controls.OfType<Label>().Select(label => label.Text)));
-                box.Close();
+                box.Controls.OfType<Button>().Single().PerformClick();
             }
         }
 
