@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using TALLERIO;
 
@@ -171,7 +172,7 @@ namespace EvneRia
             int positonX = 28;
             int positonY = 28;
             FormManager.ClearAllForms();
-            foreach (var control in splitContainer1.Panel2.Controls)
+            foreach (var control in splitContainer1.Panel2.Controls.Cast<Control>().ToList())
             {
                 if (control is Form form)
                 {

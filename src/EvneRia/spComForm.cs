@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
@@ -288,6 +289,7 @@ namespace EvneRia
                 sp1.Parity = System.IO.Ports.Parity.None;
                 sp1.StopBits = System.IO.Ports.StopBits.One;
                 Control.CheckForIllegalCrossThreadCalls = false;
+                sp1.DataReceived -= new SerialDataReceivedEventHandler(Sp1_DataReceived);
                 sp1.DataReceived += new SerialDataReceivedEventHandler(Sp1_DataReceived);
                 sp1.Open();
                 return 1;
@@ -386,8 +388,8 @@ namespace EvneRia
                     if (receivedDataBuffer[offset] == 0x51 && receivedDataBuffer[offset + 1] == 0x58 && receivedDataBuffer[offset + 2] == 0x06)
                     {
                         ClearReceivedDataBuffer();
-                        SerialSendDatas("02");
                         CpsStep = 1;
+                        SerialSendDatas("02");
                         return;
                     }
                     else
@@ -410,6 +412,9 @@ namespace EvneRia
                         receivedDataBuffer[offset + 15] == 0x06)
                     {
                         ClearReceivedDataBuffer();
+                        // 30 ticks of the 20 ms timer, about 600 ms, for the next reply.
+                        SpTimeOutCnt = 30;
+                        CpsStep = 2;
                         // A read starts by requesting block 0. A write sends block 0 straight away
                         // and counts it, so channelNumber is already 1 while its ack is awaited.
                         if (CpsRead == 1)
@@ -421,9 +426,6 @@ namespace EvneRia
                             ChannelParameterWriteDataPreparation();
                             channelNumber++;
                         }
-                        // 30 ticks of the 20 ms timer, about 600 ms, for the next reply.
-                        SpTimeOutCnt = 30;
-                        CpsStep = 2;
                         return;
                     }
                     else
@@ -460,8 +462,8 @@ namespace EvneRia
                             // success.
                             if (channelNumber > 1013)
                             {
-                                SerialSendDatas("454E44");
                                 CpsStep = 4;
+                                SerialSendDatas("454E44");
                                 SpTimeOutCnt =5;
                             }
                             else
@@ -518,9 +520,9 @@ namespace EvneRia
                     if (receivedDataBuffer[offset] == 0x06)
                     {
                         ClearReceivedDataBuffer();
+                        CpsStep = 4;
                         SerialSendDatas("454E44");
                         SpTimeOutCnt = 5;
-                        CpsStep = 4;
                     }
                     else
                     {
@@ -532,12 +534,18 @@ namespace EvneRia
 
 
         /// <summary>
-        /// Raised by SerialPort on its own event thread, not the UI thread; the whole state machine
-        /// and every progress update run from here. Any exception on the way, including bad text
-        /// while a write frame is built, ends in the error box and ResetUI.
+        /// Raised by SerialPort on its own event thread, not the UI thread, so it hands itself on to
+        /// the UI thread, where the whole state machine and every progress update run. Any
+        /// exception on the way, including bad text while a write frame is built, ends in the
+        /// error box and ResetUI.
         /// </summary>
         private void Sp1_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new SerialDataReceivedEventHandler(Sp1_DataReceived), sender, e);
+                return;
+            }
             try
             {
                 byte[] receivedData = new byte[sp1.BytesToRead];
@@ -855,6 +863,7 @@ namespace EvneRia
             messageBoxForm.Controls.Add(okButton);
 
             messageBoxForm.ShowDialog();
+            messageBoxForm.Dispose();
         }
 
         /// <summary>
@@ -1381,13 +1390,13 @@ namespace EvneRia
             dataManager.SetComboBox6Valueop(channelData[10]);
 
             //battery-voltage-protect-max
-            dataManager.SetTextBoxContent("textBox3", ((double)channelData[12] / 10).ToString("F1"));
+            dataManager.SetTextBoxContent("textBox3", ((double)channelData[12] / 10).ToString("F1", CultureInfo.InvariantCulture));
 
             //battery-voltage-protect-min
-            dataManager.SetTextBoxContent("textBox2", ((double)channelData[13] / 10).ToString("F1"));
+            dataManager.SetTextBoxContent("textBox2", ((double)channelData[13] / 10).ToString("F1", CultureInfo.InvariantCulture));
 
             //intensiy-max
-            dataManager.SetTextBoxContent("textBox4", ((double)channelData[14] / 10).ToString("F1"));
+            dataManager.SetTextBoxContent("textBox4", ((double)channelData[14] / 10).ToString("F1", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -1950,7 +1959,7 @@ namespace EvneRia
                 double tempData;
                 // Stored times ten in one byte, so "13.8" becomes 138. A value outside 0 to 25.5
                 // is replaced by 170, 90 or 99 for the three boxes in turn.
-                tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox3")) * 10;
+                tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox3"), CultureInfo.InvariantCulture) * 10;
                 if (tempData < 0 || tempData > 255)
                 {
                     batteryVoltageProtectionMaxData = Convert.ToByte(170);
@@ -1959,7 +1968,7 @@ namespace EvneRia
                 {
                     batteryVoltageProtectionMaxData = Convert.ToByte(tempData);
                 }
-                tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox2")) * 10;
+                tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox2"), CultureInfo.InvariantCulture) * 10;
                 if (tempData < 0 || tempData > 255)
                 {
                     batteryVoltageProtectionMinData = Convert.ToByte(90);
@@ -1968,7 +1977,7 @@ namespace EvneRia
                 {
                     batteryVoltageProtectionMinData = Convert.ToByte(tempData);
                 }
-                tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox4")) * 10;
+                tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox4"), CultureInfo.InvariantCulture) * 10;
                 if (tempData < 0 || tempData > 255)
                 {
                     swrMaxData = Convert.ToByte(99);
@@ -2329,14 +2338,14 @@ namespace EvneRia
         /// </summary>
         private static void DebugFrequencyAdd(string text1, string text2, int functionSwitch, int rbToneSelect)
         {
-            FrequencyDataConversion((int)(Convert.ToDouble(text2) * 10000));
+            FrequencyDataConversion((int)(Convert.ToDouble(text2, CultureInfo.InvariantCulture) * 10000));
             int d = 12;
             for (int i = 4; i <= 6; i++)
             {
                 channelDataWrite[d] = channelDataWrite[i];
                 d++;
             }
-            FrequencyDataConversion((int)(Convert.ToDouble(text1) * 10000));
+            FrequencyDataConversion((int)(Convert.ToDouble(text1, CultureInfo.InvariantCulture) * 10000));
             channelDataWrite[7] = (byte)functionSwitch;
             channelDataWrite[8] = (byte)rbToneSelect;
             channelDataWrite[15] = (byte)functionSwitch;
@@ -2352,7 +2361,7 @@ namespace EvneRia
         private static void ChannelDataSetup(string channelFrequencyData)
         {
                 double v1, f;
-                v1 = Math.Round(Convert.ToDouble(channelFrequencyData) * 10000, MidpointRounding.AwayFromZero);
+                v1 = Math.Round(Convert.ToDouble(channelFrequencyData, CultureInfo.InvariantCulture) * 10000, MidpointRounding.AwayFromZero);
                 if (v1 != 0)
                 {
                     f = v1;

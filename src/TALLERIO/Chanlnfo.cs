@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using EvneRia;
@@ -77,7 +78,7 @@ namespace TALLERIO
                 {
                     return false;
                 }
-                dataManager.GetAllChannelInfos()[row].Frequency = text == "" ? "" : Math.Round(frequency, 4).ToString("F5");
+                dataManager.GetAllChannelInfos()[row].Frequency = text == "" ? "" : Math.Round(frequency, 4).ToString("F5", CultureInfo.InvariantCulture);
                 return true;
             }
             if (!StoreGrid.TryWhole(text, 0, ValueMax[column - 1], out int value))

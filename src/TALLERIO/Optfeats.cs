@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using EvneRia;
@@ -89,7 +90,7 @@ namespace TALLERIO
             {
                 return false;
             }
-            dataManager.SetTextBoxContent(TextBoxNames[row - 6], Math.Round(volts, 1).ToString("F1"));
+            dataManager.SetTextBoxContent(TextBoxNames[row - 6], Math.Round(volts, 1).ToString("F1", CultureInfo.InvariantCulture));
             return true;
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,6 +22,7 @@ namespace TALLERIO.Tests
         public readonly string Folder = NewFolder();
         public readonly List<string> Messages = new List<string>();
         public MainForm MainForm;
+        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
         private readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
 
         public App(string settings)
@@ -121,6 +123,7 @@ namespace TALLERIO.Tests
             }
             MainForm.Dispose();
             FormManager.ClearAllForms();
+            CultureInfo.CurrentCulture = culture;
             Environment.CurrentDirectory = Path.GetTempPath();
             Directory.Delete(Folder, true);
         }

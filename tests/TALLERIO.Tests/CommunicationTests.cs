@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -8,13 +9,22 @@ namespace TALLERIO.Tests
 {
     /// <summary>
     /// Read and Write through the communication window as the main window opens it, against the
-    /// radio stand-in. A block's 16 data bytes stand at block * 16 in the image.
+    /// radio stand-in. A block's 16 data bytes stand at block * 16 in the image. Both run under the
+    /// machine's culture and under one that writes decimals with a comma.
     /// </summary>
     public class CommunicationTests
     {
-        private static App StartOn(string port)
+        /// <summary>
+        /// culture, where given, is the culture that the program then runs under.
+        /// </summary>
+        private static App StartOn(string port, string culture = null)
         {
-            return new App(port + "\r9600\rEnglish\r");
+            var app = new App(port + "\r9600\rEnglish\r");
+            if (culture != null)
+            {
+                CultureInfo.CurrentCulture = new CultureInfo(culture);
+            }
+            return app;
         }
 
         /// <summary>
@@ -33,11 +43,11 @@ namespace TALLERIO.Tests
             return image.Skip(block * 16).Take(16).ToArray();
         }
 
-        [Fact]
-        public void WritePutsTheStoreIntoTheRadiosMemory()
+        [Theory, InlineData(null), InlineData("de-DE")]
+        public void WritePutsTheStoreIntoTheRadiosMemory(string culture)
         {
             using (var radio = new Radio())
-            using (var app = StartOn(radio.Link))
+            using (var app = StartOn(radio.Link, culture))
             {
                 DataManager store = app.MainForm.dataManager;
                 store.GetAllChannelInfos()[1].Frequency = "27.18500";
@@ -65,6 +75,7 @@ namespace TALLERIO.Tests
                 // Channel 2: BCD frequency, tone 5 less 1, flags tone 0x10, reverse 2 0x08,
                 // encryption 0x80 and busy lock 0x01, roger 7.
                 Assert.Equal(new byte[] { 0x50, 0x18, 0x27, 0, 0, 4, 0xFF, 0, 0xFF, 0xFF, 0xFF, 0x99, 7, 0xFF, 0xFF, 0xFF }, Block(image, 1));
+                Assert.Equal(new byte[] { 0x00, 0x50, 0x25 }, Block(image, 960).Take(3));
                 Assert.Equal(0x01, Block(image, 976)[3]);
                 byte[] options = Block(image, 1008);
                 Assert.Equal(new byte[] { 0x89, 3, 138 }, new[] { options[0], options[3], options[8] });
@@ -73,8 +84,8 @@ namespace TALLERIO.Tests
             }
         }
 
-        [Fact]
-        public void ReadBringsTheRadiosMemoryIntoTheStoreAndTheChannelPanel()
+        [Theory, InlineData(null), InlineData("de-DE")]
+        public void ReadBringsTheRadiosMemoryIntoTheStoreAndTheChannelPanel(string culture)
         {
             byte[] image = Enumerable.Repeat((byte)0xFF, 0x4000).ToArray();
             void Put(int block, int offset, params int[] data)
@@ -94,7 +105,7 @@ namespace TALLERIO.Tests
             Put(993, 14, 101, 102);
             Put(994, 0, Enumerable.Range(103, 14).ToArray());
             using (var radio = new Radio(image))
-            using (var app = StartOn(radio.Link))
+            using (var app = StartOn(radio.Link, culture))
             {
                 Run(app, 0);
 
