@@ -143,11 +143,11 @@ namespace EvneRia
         /// Labels are set before the channel panel opens. The wider splitter for LanguageNum other
         /// than 0 leaves room for the longer English node texts.
         /// </summary>
-        private void MainForm_Load(object sender, EventArgs e)
+        private void ChSetForm_Load(object sender, EventArgs e)
         {
             ContrlInitial();
             SetChSetFormAllText();
-            ReloadPanel2WithChanlnfo();
+            ReloadPanel2WithChanInfo();
 
             // 将窗口下移5像素
             this.Location = new Point(this.Location.X, this.Location.Y + 5);
@@ -167,7 +167,7 @@ namespace EvneRia
         /// Panel2 and clearing FormManager. If MdiParent is not a MainForm or has no dataManager,
         /// it returns with Panel2 left empty.
         /// </summary>
-        public void ReloadPanel2WithChanlnfo()
+        public void ReloadPanel2WithChanInfo()
         {
             int positonX = 28;
             int positonY = 28;
@@ -185,7 +185,7 @@ namespace EvneRia
             // 可选的窗体类型字典
             var availableForms = new Dictionary<string, Type>
             {
-                { "channel information", typeof(TALLERIO.Chanlnfo) },
+                { "channel information", typeof(TALLERIO.ChanInfo) },
                 { "optional features", typeof(TALLERIO.Optfeats) },
                 { "roger beep", typeof(TALLERIO.RogerBeep) },
             };
@@ -207,8 +207,8 @@ namespace EvneRia
                     return;
                 }
                 Form newForm;
-                //Chanlnfo
-                if (availableForms[fixedKey] == typeof(TALLERIO.Chanlnfo))
+                //ChanInfo
+                if (availableForms[fixedKey] == typeof(TALLERIO.ChanInfo))
                 {
                     newForm = (Form)Activator.CreateInstance(availableForms[fixedKey], mainForm.dataManager);
                 }
@@ -222,12 +222,12 @@ namespace EvneRia
                 newForm.Dock = DockStyle.None;
 
                 // 计算新窗口的位置
-                int lastRightEdge = splitContainer1.Panel2.Controls.Count;
+                int panelCount = splitContainer1.Panel2.Controls.Count;
                 // 新窗口的位置
-                int newLeft = lastRightEdge * positonX;
+                int newLeft = panelCount * positonX;
                 // Each new panel cascades 28 px per panel already present, e.g. two existing
                 // panels place it at (56, 56).
-                int newTop = lastRightEdge * positonY;
+                int newTop = panelCount * positonY;
                 newForm.Location = new Point(newLeft, newTop);
                 splitContainer1.Panel2.Controls.Add(newForm);
                 newForm.BringToFront(); // 将新加载的子窗体置于最前
@@ -263,7 +263,7 @@ namespace EvneRia
                 // 可选的窗体类型字典
                 var availableForms = new Dictionary<string, Type>
                 {
-                    { "channel information", typeof(TALLERIO.Chanlnfo) },
+                    { "channel information", typeof(TALLERIO.ChanInfo) },
                     { "optional features", typeof(TALLERIO.Optfeats) },
                     { "roger beep", typeof(TALLERIO.RogerBeep) },
                 };
@@ -306,8 +306,8 @@ namespace EvneRia
                     }
                     // 每次点击节点时，都动态创建窗体实例
                     Form newForm;
-                    //Chanlnfo
-                    if (availableForms[fixedKey] == typeof(TALLERIO.Chanlnfo))
+                    //ChanInfo
+                    if (availableForms[fixedKey] == typeof(TALLERIO.ChanInfo))
                     {
                         // Each panel type needs a public constructor taking the dataManager;
                         // otherwise Activator throws, and the exception is reported by the catch
@@ -332,10 +332,10 @@ namespace EvneRia
                     newForm.Dock = DockStyle.None;
 
                     // 计算新窗口的位置
-                    int lastRightEdge = splitContainer1.Panel2.Controls.Count;
+                    int panelCount = splitContainer1.Panel2.Controls.Count;
                     // 新窗口的位置
-                    int newLeft = lastRightEdge * positonX;
-                    int newTop = lastRightEdge * positonY;
+                    int newLeft = panelCount * positonX;
+                    int newTop = panelCount * positonY;
                     newForm.Location = new Point(newLeft, newTop);
 
 

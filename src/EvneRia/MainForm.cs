@@ -91,7 +91,7 @@ namespace EvneRia
         {
             if (refresh)
             {
-                chSetForm.ReloadPanel2WithChanlnfo();
+                chSetForm.ReloadPanel2WithChanInfo();
             }
         }
 
@@ -143,7 +143,7 @@ namespace EvneRia
             LanguageNum = language;
             SetMainFormText();
             chSetForm.SetChSetFormAllText();
-            chSetForm.ReloadPanel2WithChanlnfo();
+            chSetForm.ReloadPanel2WithChanInfo();
             SaveSettings();
         }
 

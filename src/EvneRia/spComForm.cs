@@ -149,7 +149,7 @@ namespace EvneRia
             // 初始时设置pictureBox1的Width为0
             pictureBox1.Width = 0; 
 
-            this.FormClosing += YourForm_FormClosing;
+            this.FormClosing += spComForm_FormClosing;
 
             // Height below the Cancel button: 80 + 3 * 23 + 23 / 4 = 154 with the designer sizes,
             // using integer division for the quarter.
@@ -182,7 +182,7 @@ namespace EvneRia
 
         /// <summary>
         /// Insets the bar 2 px inside the panel's 3D border. With the 26-px panel the bar is 22 px
-        /// high. Jdtgxzt uses the same width - 4.
+        /// high. UpdateProgress uses the same width - 4.
         /// </summary>
         private void SetPictureBox1PositionAndSize()
         {
@@ -279,7 +279,7 @@ namespace EvneRia
             try
             {
                 channelNumber = 0;
-                Jdtgxzt();
+                UpdateProgress();
                 // SerialPort refuses a new PortName while open, so the port is closed before it is
                 // set up again.
                 sp1.Close();
@@ -329,7 +329,7 @@ namespace EvneRia
         /// 476-px panel, a bar of 507 * 472 / 1014 = 236 px. A write ends with channelNumber at
         /// 1015, so both values are clamped.
         /// </summary>
-        private void Jdtgxzt()
+        private void UpdateProgress()
         {
             // 计算进度百分比
             Value100PercentTemp = channelNumber * 100 / 1014;
@@ -455,7 +455,7 @@ namespace EvneRia
 
                             ClearReceivedDataBuffer();
                             channelNumber++;
-                            Jdtgxzt();
+                            UpdateProgress();
                             SpTimeOutCnt = 30;
                             // Blocks 0 to 1013 have all been read once channelNumber passes 1013.
                             // The end sequence goes out, and 5 ticks later the timer reports
@@ -493,7 +493,7 @@ namespace EvneRia
 
                             ChannelParameterWriteDataPreparation();
                             channelNumber++;
-                            Jdtgxzt();
+                            UpdateProgress();
                             SpTimeOutCnt = 30;
                             // The last frame goes out with channelNumber 1014. Its ack is taken in
                             // step 3.
@@ -627,7 +627,7 @@ namespace EvneRia
             }
         }
 
-        private void YourForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void spComForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             MainForm.SpFormTop = 0;
             CpsStep = 0;
@@ -636,7 +636,7 @@ namespace EvneRia
             Dispose(); // 显式释放资源
         }
 
-        private void SerialPortForm_Load(object sender, EventArgs e)
+        private void spComForm_Load(object sender, EventArgs e)
         {
             CpsSetText();
             if (CpsRead == 1)
@@ -806,7 +806,7 @@ namespace EvneRia
             {
                 btnCpsWrite.Select();
             }
-            Jdtgxzt();
+            UpdateProgress();
         }
 
         /// <summary>
@@ -881,9 +881,9 @@ namespace EvneRia
 
         /// <summary>
         /// Marks a channel as unused. Clears its five flag entries and stores the given text in its
-        /// group slot, with the same hand-over points as ProcessChanne2Data.
+        /// group slot, with the same hand-over points as ProcessChannelFrequencyData.
         /// </summary>
-        public void ProcessChanne22Data(string channelFrequencyData, int channelQuantity)
+        public void ProcessUnusedChannelData(string channelFrequencyData, int channelQuantity)
         {
             tsqData[channelQuantity - 1] = 0;
             repData[channelQuantity - 1] = 0;
@@ -1027,7 +1027,7 @@ namespace EvneRia
         /// Decodes one channel block. ShiftArrayForward moves every byte one index up first, so the
         /// frame's data byte k is read at index k + 1 below.
         /// </summary>
-        public void ProcessChanne2Data(byte[] channelData, int channelQuantity)
+        public void ProcessChannelFrequencyData(byte[] channelData, int channelQuantity)
         {
             // 数组数据向后移动
             ShiftArrayForward(channelData);
@@ -1213,7 +1213,7 @@ namespace EvneRia
             }
             else
             {
-                ProcessChanne22Data("", channelQuantity);
+                ProcessUnusedChannelData("", channelQuantity);
             }
         }
 
@@ -1222,7 +1222,7 @@ namespace EvneRia
         /// 8 of byte 7 + n / 8, stored as 0 or 1. BandAndChannelGroupSwitch puts them in frame
         /// bytes 6–8.
         /// </summary>
-        public void ProcessChanne3Data(byte[] channelData)
+        public void ProcessGroupSwitchData(byte[] channelData)
         {
             // 数组数据向后移动
             ShiftArrayForward(channelData);
@@ -1264,7 +1264,7 @@ namespace EvneRia
             }
         }
 
-        public void ProcessChanne4Data(byte[] channelData, byte[] RBAudioRateData1)
+        public void ProcessRBTone1FrequencyData(byte[] channelData, byte[] RBAudioRateData1)
         {
             int p = 4;
             for (int s = 0; s < 16; s++)
@@ -1282,7 +1282,7 @@ namespace EvneRia
         /// 14 time bytes from index 4, then bytes 18 and 19 as the first two rate bytes of the
         /// following set.
         /// </summary>
-        public void ProcessChanne5Data(byte[] channelData, byte[] RBAudioRateData1, byte[] RBsoundtimedata1)
+        public void ProcessRBTone1TimeData(byte[] channelData, byte[] RBAudioRateData1, byte[] RBsoundtimedata1)
         {
             int p = 4;
             for (int s = 0; s < 14; s++)
@@ -1299,9 +1299,9 @@ namespace EvneRia
         }
         /// <summary>
         /// Rate bytes 2–15 from index 4, then bytes 18 and 19 as the first two time bytes. Must
-        /// come after ProcessChanne5Data on the same arrays, which supplied rate bytes 0 and 1.
+        /// come after ProcessRBTone1TimeData on the same arrays, which supplied rate bytes 0 and 1.
         /// </summary>
-        public void ProcessChanne6Data(byte[] channelData, byte[] RBAudioRateData1, byte[] RBsoundtimedata1)
+        public void ProcessRBTone2FrequencyData(byte[] channelData, byte[] RBAudioRateData1, byte[] RBsoundtimedata1)
         {
             int p = 4;
             for (int s = 2; s < 16; s++)
@@ -1320,7 +1320,7 @@ namespace EvneRia
         /// <summary>
         /// Time bytes 2–13 from index 4. Bytes 0 and 1 came from the block before.
         /// </summary>
-        public void ProcessChanne7Data(byte[] channelData, byte[] RBsoundtimedata1)
+        public void ProcessRBTone2TimeData(byte[] channelData, byte[] RBsoundtimedata1)
         {
             int p = 4;
             for (int s = 2; s < 14; s++)
@@ -1408,7 +1408,7 @@ namespace EvneRia
             channelQuantity = channelQuantity + 1;
             if (channelQuantity < 961)
             {
-                ProcessChanne2Data(channelData, channelQuantity);
+                ProcessChannelFrequencyData(channelData, channelQuantity);
             }
             else
             {
@@ -1416,7 +1416,7 @@ namespace EvneRia
                 // from index 4 unshifted.
                 if (channelQuantity == 977)
                 {
-                    ProcessChanne3Data(channelData);
+                    ProcessGroupSwitchData(channelData);
                 }
                 else if (channelQuantity == 979)
                 {
@@ -1429,82 +1429,82 @@ namespace EvneRia
                     // Each record spans four blocks that must be handled in this order. The shared
                     // rbAudioRateData1 and rbsoundtimedata1 arrays carry the split bytes from one
                     // block to the next.
-                    ProcessChanne4Data(channelData, rbAudioRateData1);
+                    ProcessRBTone1FrequencyData(channelData, rbAudioRateData1);
                     dataManager.SetRBAudioRateData1(rbAudioRateData1);
                 }
                 else if (channelQuantity == 994)
                 {
-                    ProcessChanne5Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone1TimeData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata1(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 995)
                 {
-                    ProcessChanne6Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone2FrequencyData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBAudioRateData2(rbAudioRateData1);
                 }
                 else if (channelQuantity == 996)
                 {
-                    ProcessChanne7Data(channelData, rbsoundtimedata1);
+                    ProcessRBTone2TimeData(channelData, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata2(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 997)
                 {
-                    ProcessChanne4Data(channelData, rbAudioRateData1);
+                    ProcessRBTone1FrequencyData(channelData, rbAudioRateData1);
                     dataManager.SetRBAudioRateData3(rbAudioRateData1);
                 }
                 else if (channelQuantity == 998)
                 {
-                    ProcessChanne5Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone1TimeData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata3(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 999)
                 {
-                    ProcessChanne6Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone2FrequencyData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBAudioRateData4(rbAudioRateData1);
                 }
                 else if (channelQuantity == 1000)
                 {
-                    ProcessChanne7Data(channelData, rbsoundtimedata1);
+                    ProcessRBTone2TimeData(channelData, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata4(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 1001)
                 {
-                    ProcessChanne4Data(channelData, rbAudioRateData1);
+                    ProcessRBTone1FrequencyData(channelData, rbAudioRateData1);
                     dataManager.SetRBAudioRateData5(rbAudioRateData1);
                 }
                 else if (channelQuantity == 1002)
                 {
-                    ProcessChanne5Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone1TimeData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata5(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 1003)
                 {
-                    ProcessChanne6Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone2FrequencyData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBAudioRateData6(rbAudioRateData1);
                 }
                 else if (channelQuantity == 1004)
                 {
-                    ProcessChanne7Data(channelData, rbsoundtimedata1);
+                    ProcessRBTone2TimeData(channelData, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata6(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 1005)
                 {
-                    ProcessChanne4Data(channelData, rbAudioRateData1);
+                    ProcessRBTone1FrequencyData(channelData, rbAudioRateData1);
                     dataManager.SetRBAudioRateData7(rbAudioRateData1);
                 }
                 else if (channelQuantity == 1006)
                 {
-                    ProcessChanne5Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone1TimeData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata7(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 1007)
                 {
-                    ProcessChanne6Data(channelData, rbAudioRateData1, rbsoundtimedata1);
+                    ProcessRBTone2FrequencyData(channelData, rbAudioRateData1, rbsoundtimedata1);
                     dataManager.SetRBAudioRateData8(rbAudioRateData1);
                 }
                 else if (channelQuantity == 1008)
                 {
-                    ProcessChanne7Data(channelData, rbsoundtimedata1);
+                    ProcessRBTone2TimeData(channelData, rbsoundtimedata1);
                     dataManager.SetRBsoundtimedata8(rbsoundtimedata1);
                 }
                 else if (channelQuantity == 1009)
@@ -1549,7 +1549,7 @@ namespace EvneRia
                         dataManager.UpdateHFCFrequencies(updatedFrequencies);
                         break;
                     case "D":
-                        dataManager.UpdateHDFrequencies(updatedFrequencies);
+                        dataManager.UpdateHFDFrequencies(updatedFrequencies);
                         break;
                     case "E":
                         dataManager.UpdateHFEFrequencies(updatedFrequencies);
@@ -2603,7 +2603,7 @@ namespace EvneRia
             this.Name = "spComForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "SerialPortForm";
-            this.Load += new System.EventHandler(this.SerialPortForm_Load);
+            this.Load += new System.EventHandler(this.spComForm_Load);
             this.flowLayoutPanel1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox15)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();

@@ -77,7 +77,7 @@ namespace TALLERIO
         public void UpdateHFAFrequencies(string[] f) => UpdateFrequencies(321, f);
         public void UpdateHFBFrequencies(string[] f) => UpdateFrequencies(361, f);
         public void UpdateHFCFrequencies(string[] f) => UpdateFrequencies(401, f);
-        public void UpdateHDFrequencies(string[] f) => UpdateFrequencies(441, f);
+        public void UpdateHFDFrequencies(string[] f) => UpdateFrequencies(441, f);
         public void UpdateHFEFrequencies(string[] f) => UpdateFrequencies(481, f);
         public void UpdateHFFFrequencies(string[] f) => UpdateFrequencies(521, f);
         public void UpdateHFGFrequencies(string[] f) => UpdateFrequencies(561, f);

@@ -122,7 +122,7 @@ namespace TALLERIO.Tests
                 Assert.Equal("10000", store.RetrieveTextBoxContent("textBox1"));
                 Assert.Equal(Enumerable.Range(1, 16).Select(i => (byte)i), store.GetRBAudioRateData1());
                 Assert.Equal(Enumerable.Range(101, 16).Select(i => (byte)i), store.GetRBAudioRateData2());
-                var grid = app.Control<DataGridView>(app.Panel<Chanlnfo>(), "channelGrid");
+                var grid = app.Control<DataGridView>(app.Panel<ChanInfo>(), "channelGrid");
                 Assert.Equal("28.50000", grid[0, 2].Value);
             }
         }

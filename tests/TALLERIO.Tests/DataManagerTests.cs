@@ -13,7 +13,7 @@ namespace TALLERIO.Tests
             Action<string[]>[] groups = { store.Update10MAFrequencies, store.Update10MBFrequencies, store.Update10MCFrequencies,
                 store.Update10MDFrequencies, store.Update10MEFrequencies, store.Update10MFFrequencies, store.Update10MGFrequencies,
                 store.Update10MHFrequencies, store.UpdateHFAFrequencies, store.UpdateHFBFrequencies, store.UpdateHFCFrequencies,
-                store.UpdateHDFrequencies, store.UpdateHFEFrequencies, store.UpdateHFFFrequencies, store.UpdateHFGFrequencies,
+                store.UpdateHFDFrequencies, store.UpdateHFEFrequencies, store.UpdateHFFFrequencies, store.UpdateHFGFrequencies,
                 store.UpdateHFHFrequencies };
             for (int g = 0; g < groups.Length; g++)
             {

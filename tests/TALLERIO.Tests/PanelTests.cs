@@ -17,14 +17,14 @@ namespace TALLERIO.Tests
         {
             using (var app = new App("COM7\r9600\rEnglish\r"))
             {
-                var grid = app.Control<DataGridView>(app.Panel<Chanlnfo>(), "channelGrid");
+                var grid = app.Control<DataGridView>(app.Panel<ChanInfo>(), "channelGrid");
                 grid[0, 4].Value = "27.185";
                 grid[0, 4].Value = "31";
                 Assert.Equal("27.18500", app.MainForm.dataManager.GetAllChannelInfos()[4].Frequency);
                 Assert.Equal(new[] { InputError }, app.Messages);
 
-                app.ChSetForm.ReloadPanel2WithChanlnfo();
-                grid = app.Control<DataGridView>(app.Panel<Chanlnfo>(), "channelGrid");
+                app.ChSetForm.ReloadPanel2WithChanInfo();
+                grid = app.Control<DataGridView>(app.Panel<ChanInfo>(), "channelGrid");
                 Assert.Equal("27.18500", grid[0, 4].Value);
                 grid[0, 4].Value = "";
                 Assert.Equal("", app.MainForm.dataManager.GetAllChannelInfos()[4].Frequency);

@@ -31,7 +31,7 @@ namespace TALLERIO.Tests
 
                 Assert.Equal(new[] { "通讯", "端口", "语言" }, app.MainForm.MainMenuStrip.Items.Cast<ToolStripItem>().Select(item => item.Text));
                 Assert.Equal(new[] { "信道信息", "可选功能", "RB音" }, app.Tree.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
-                Assert.Equal("信道信息", app.Panel<Chanlnfo>().Text);
+                Assert.Equal("信道信息", app.Panel<ChanInfo>().Text);
                 Assert.Equal("COM7\r9600\r中文\r", app.Settings);
 
                 app.Start();

@@ -17,7 +17,7 @@ namespace TALLERIO.Tests
                 TreeNode root = app.Tree.Nodes[0];
                 Assert.Equal(new[] { "TALLERIO", "Channel Information", "Optional Features", "Roger Beep" },
                     new[] { root.Text }.Concat(root.Nodes.Cast<TreeNode>().Select(node => node.Text)));
-                Chanlnfo panel = app.Panel<Chanlnfo>();
+                ChanInfo panel = app.Panel<ChanInfo>();
                 Assert.True(panel.Visible);
                 Assert.Equal("Channel Information", panel.Text);
             }

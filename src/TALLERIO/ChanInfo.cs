@@ -11,7 +11,7 @@ namespace TALLERIO
     /// The Channel Information panel: the 960 channels, the 24 group switches, the mode and
     /// value 4 of the data store.
     /// </summary>
-    public class Chanlnfo : StorePanel
+    public class ChanInfo : StorePanel
     {
         public static readonly string[,] ColumnsText_ChEn = {
             { "频率(MHz)", "亚音(0-255)", "反向(0-2)", "加密(0/1)", "繁忙锁定(0/1)", "尾音(0-255)" },
@@ -29,7 +29,7 @@ namespace TALLERIO
         private readonly Func<int, byte>[] getValues;
         private readonly Action<byte[]>[] updateValues;
 
-        public Chanlnfo(DataManager dataManager)
+        public ChanInfo(DataManager dataManager)
             : base(LanguageManager.GetText("WindowTitle"))
         {
             this.dataManager = dataManager;
