@@ -191,7 +191,7 @@ namespace EvneRia
             };
             // Always uses the English row, so the key matches the dictionary whatever the UI
             // language.
-            string key = ChSetForm.TreeText_ChEn[1, 1];//§channel information
+            string key = ChSetForm.TreeText_ChEn[1, 1];
             string fixedKey = key.ToLower();
             if (FormManager.loadedForms.ContainsKey(fixedKey))
             {

@@ -14,9 +14,8 @@ namespace EvneRia
         public static void CheckIniSetExistOrAdd(string FileNameTemp)
         {
 
-                string filePath = FileNameTemp;
                 string str ="COM5\r9600\rEnglish\r";
-                if (!System.IO.File.Exists(filePath))
+                if (!System.IO.File.Exists(FileNameTemp))
                 {
                     using (System.IO.FileStream fs = System.IO.File.Create(FileNameTemp))
                     {

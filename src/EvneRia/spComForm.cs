@@ -153,8 +153,7 @@ namespace EvneRia
 
             // Height below the Cancel button: 80 + 3 * 23 + 23 / 4 = 154 with the designer sizes,
             // using integer division for the quarter.
-            int bw= btnCpsCancel.Location.Y+btnCpsCancel.Height*3+Convert.ToInt32(btnCpsCancel.Height/4);
-            this.Height = bw;
+            this.Height = btnCpsCancel.Location.Y+btnCpsCancel.Height*3+btnCpsCancel.Height/4;
             // 设置初始位置和大小
             SetPictureBox1PositionAndSize();
         }
@@ -283,9 +282,9 @@ namespace EvneRia
                 // SerialPort refuses a new PortName while open, so the port is closed before it is
                 // set up again.
                 sp1.Close();
-                sp1.BaudRate = Convert.ToInt32(9600);
+                sp1.BaudRate = 9600;
                 sp1.PortName = MainForm.sp1PortName;
-                sp1.DataBits = Convert.ToInt32(8);
+                sp1.DataBits = 8;
                 sp1.Parity = System.IO.Ports.Parity.None;
                 sp1.StopBits = System.IO.Ports.StopBits.One;
                 Control.CheckForIllegalCrossThreadCalls = false;
@@ -1610,16 +1609,16 @@ namespace EvneRia
             int address = channelNumber * 16;
 
             // 准备写入数据包头部
-            channelDataWrite[0] = Convert.ToByte("57", 16);
+            channelDataWrite[0] = 0x57;
             channelDataWrite[1] = (byte)(address >> 8);
             channelDataWrite[2] = (byte)(address);
-            channelDataWrite[3] = Convert.ToByte("10", 16);
+            channelDataWrite[3] = 0x10;
 
             //设置数据包结尾标志
-            channelDataWrite[21] = Convert.ToByte("06", 16);
+            channelDataWrite[21] = 0x06;
             for (int i = 4; i <= 19; i++)
             {
-                channelDataWrite[i] = Convert.ToByte("FF", 16);
+                channelDataWrite[i] = 0xFF;
             }
 
             // Block 0 takes a snapshot of the flags for all 960 channels and of the 24 group
@@ -1631,9 +1630,9 @@ namespace EvneRia
                 {
                     tsqData[i] = dataManager.GetComboBox5Value(i);        //亚音频
                     repData[i] = dataManager.GetComboBox6Value(i);              //反转
-                    publicData[i] = (byte)dataManager.GetComboBox7Value(i);           //加密
-                    busyData[i] = (byte)dataManager.GetComboBox8Value(i);             //禁带
-                    rogerData[i] = (byte)dataManager.GetComboBox9Value(i);            //OILG
+                    publicData[i] = dataManager.GetComboBox7Value(i);           //加密
+                    busyData[i] = dataManager.GetComboBox8Value(i);             //禁带
+                    rogerData[i] = dataManager.GetComboBox9Value(i);            //OILG
                 }
 
                 for (int i = 0; i < 24; i++)
@@ -1660,19 +1659,19 @@ namespace EvneRia
             switch (channelNumber)
             {
                 case 960:
-                    DebugFrequencyAdd("25.5000", "24.0000", Convert.ToInt32("16", 16), 2);
+                    DebugFrequencyAdd("25.5000", "24.0000", 0x16, 2);
                     break;
                 case 961:
-                    DebugFrequencyAdd("24.7500", "24.2500", Convert.ToInt32("16", 16), 2);
+                    DebugFrequencyAdd("24.7500", "24.2500", 0x16, 2);
                     break;
                 case 962:
-                    DebugFrequencyAdd("24.5000", "25.0000", Convert.ToInt32("16", 16), 2);
+                    DebugFrequencyAdd("24.5000", "25.0000", 0x16, 2);
                     break;
                 case 963:
-                    DebugFrequencyAdd("25.2500", "16.5000", Convert.ToInt32("16", 16), 2);
+                    DebugFrequencyAdd("25.2500", "16.5000", 0x16, 2);
                     break;
                 case 964:
-                    DebugFrequencyAdd("17.7500", "32.7500", Convert.ToInt32("16", 16), 2);
+                    DebugFrequencyAdd("17.7500", "32.7500", 0x16, 2);
                     break;
             }
 
@@ -1953,16 +1952,16 @@ namespace EvneRia
                     optionalFunctionOtherData = (byte)(optionalFunctionOtherData | 0x04);
                 }
 
-                timeoutTimerData = (byte)dataManager.GetComboBox1Valueop();
-                busyCommonData = (byte)dataManager.GetComboBox5Valueop();
-                rogerCommonData = (byte)dataManager.GetComboBox6Valueop();
+                timeoutTimerData = dataManager.GetComboBox1Valueop();
+                busyCommonData = dataManager.GetComboBox5Valueop();
+                rogerCommonData = dataManager.GetComboBox6Valueop();
                 double tempData;
                 // Stored times ten in one byte, so "13.8" becomes 138. A value outside 0 to 25.5
                 // is replaced by 170, 90 or 99 for the three boxes in turn.
                 tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox3"), CultureInfo.InvariantCulture) * 10;
                 if (tempData < 0 || tempData > 255)
                 {
-                    batteryVoltageProtectionMaxData = Convert.ToByte(170);
+                    batteryVoltageProtectionMaxData = 170;
                 }
                 else
                 {
@@ -1971,7 +1970,7 @@ namespace EvneRia
                 tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox2"), CultureInfo.InvariantCulture) * 10;
                 if (tempData < 0 || tempData > 255)
                 {
-                    batteryVoltageProtectionMinData = Convert.ToByte(90);
+                    batteryVoltageProtectionMinData = 90;
                 }
                 else
                 {
@@ -1980,7 +1979,7 @@ namespace EvneRia
                 tempData = Convert.ToDouble(dataManager.RetrieveTextBoxContent("textBox4"), CultureInfo.InvariantCulture) * 10;
                 if (tempData < 0 || tempData > 255)
                 {
-                    swrMaxData = Convert.ToByte(99);
+                    swrMaxData = 99;
                 }
                 else
                 {
@@ -2024,27 +2023,27 @@ namespace EvneRia
         private static void OptionalFunctionData1Processing()
         {
             ChannelDataClear();
-            channelDataWrite[4] = Convert.ToByte("88", 16);
+            channelDataWrite[4] = 0x88;
             channelDataWrite[4] = BitOr(channelDataWrite[4], optionalFunctionOtherData);
-            channelDataWrite[4] = BitAnd(channelDataWrite[4], Convert.ToByte("FB", 16));
-            channelDataWrite[5] = Convert.ToByte("1A", 16);
-            channelDataWrite[6] = Convert.ToByte("05", 16);
+            channelDataWrite[4] = BitAnd(channelDataWrite[4], 0xFB);
+            channelDataWrite[5] = 0x1A;
+            channelDataWrite[6] = 0x05;
             channelDataWrite[7] = timeoutTimerData;
-            if ((optionalFunctionOtherData & Convert.ToByte("04", 16)) == Convert.ToByte("04", 16))
+            if ((optionalFunctionOtherData & 0x04) == 0x04)
             {
-                channelDataWrite[8] = BitOr(channelDataWrite[8], Convert.ToByte("04", 16));
+                channelDataWrite[8] = BitOr(channelDataWrite[8], 0x04);
             }
             channelDataWrite[9] = busyCommonData;
             channelDataWrite[10] = rogerCommonData;
-            channelDataWrite[11] = Convert.ToByte("FF", 16);
+            channelDataWrite[11] = 0xFF;
             channelDataWrite[12] = batteryVoltageProtectionMaxData;
             channelDataWrite[13] = batteryVoltageProtectionMinData;
             channelDataWrite[14] = swrMaxData;
-            channelDataWrite[15] = Convert.ToByte("FF", 16);
-            channelDataWrite[16] = Convert.ToByte("FF", 16);
-            channelDataWrite[17] = Convert.ToByte("FF", 16);
-            channelDataWrite[18] = Convert.ToByte("FF", 16);
-            channelDataWrite[19] = Convert.ToByte("FF", 16);
+            channelDataWrite[15] = 0xFF;
+            channelDataWrite[16] = 0xFF;
+            channelDataWrite[17] = 0xFF;
+            channelDataWrite[18] = 0xFF;
+            channelDataWrite[19] = 0xFF;
         }
 
         /// <summary>
@@ -2052,7 +2051,7 @@ namespace EvneRia
         /// </summary>
         private static void OptionalFunctionData2Processing()
         {
-            channelDataWrite[8] = (byte)BitAndint(transmitOffsetData, Convert.ToByte("FF", 16));
+            channelDataWrite[8] = (byte)BitAndint(transmitOffsetData, 0xFF);
             channelDataWrite[9] = (byte)RightShift(transmitOffsetData, 8);
         }
 
@@ -2128,10 +2127,10 @@ namespace EvneRia
                 channelDataWrite[c] = rbToneTimeData2[i];
                 c++;
             }
-            channelDataWrite[16] = Convert.ToByte("FF", 16);
-            channelDataWrite[17] = Convert.ToByte("FF", 16);
-            channelDataWrite[18] = Convert.ToByte("FF", 16);
-            channelDataWrite[19] = Convert.ToByte("FF", 16);
+            channelDataWrite[16] = 0xFF;
+            channelDataWrite[17] = 0xFF;
+            channelDataWrite[18] = 0xFF;
+            channelDataWrite[19] = 0xFF;
 
         }
 
@@ -2326,7 +2325,7 @@ namespace EvneRia
                     channelDataWrite[8] = BitOr(channelDataWrite[8], LeftShift(1, l - 16));
                 }
             }
-            channelDataWrite[13] = Convert.ToByte("FF", 16);
+            channelDataWrite[13] = 0xFF;
             channelDataWrite[14] = 3;
         }
 
@@ -2360,12 +2359,11 @@ namespace EvneRia
         /// </summary>
         private static void ChannelDataSetup(string channelFrequencyData)
         {
-                double v1, f;
+                double v1;
                 v1 = Math.Round(Convert.ToDouble(channelFrequencyData, CultureInfo.InvariantCulture) * 10000, MidpointRounding.AwayFromZero);
                 if (v1 != 0)
                 {
-                    f = v1;
-                    FrequencyDataConversion((int)f);
+                    FrequencyDataConversion((int)v1);
                     channelDataWrite[15] = 0;   //亚音频反转等参数
                     channelDataWrite[9] = 0;    //接收亚音频
                     channelDataWrite[11] = 0;   //发射亚音频
@@ -2375,12 +2373,12 @@ namespace EvneRia
                     {
                         if (tsqData[channelNumber] > 38)
                         {
-                            channelDataWrite[15] = BitOr(channelDataWrite[15], Convert.ToByte("20", 16));
+                            channelDataWrite[15] = BitOr(channelDataWrite[15], 0x20);
                             channelDataWrite[11] = (byte)(tsqData[channelNumber] - 39);
                         }
                         else
                         {
-                            channelDataWrite[15] = BitOr(channelDataWrite[15], Convert.ToByte("10", 16));
+                            channelDataWrite[15] = BitOr(channelDataWrite[15], 0x10);
                             channelDataWrite[9] = (byte)(tsqData[channelNumber] - 1);
                         }
                     }
@@ -2390,22 +2388,22 @@ namespace EvneRia
                     {
                         if (repData[channelNumber] == 1)
                         {
-                            channelDataWrite[15] = BitOr(channelDataWrite[15], Convert.ToByte("04", 16));
+                            channelDataWrite[15] = BitOr(channelDataWrite[15], 0x04);
                         }
                         if (repData[channelNumber] == 2)
                         {
-                            channelDataWrite[15] = BitOr(channelDataWrite[15], Convert.ToByte("08", 16));
+                            channelDataWrite[15] = BitOr(channelDataWrite[15], 0x08);
                         }
                     }
                     if (publicData[channelNumber] == 1)
                     {
-                        channelDataWrite[15] = BitOr(channelDataWrite[15], Convert.ToByte("80", 16));
+                        channelDataWrite[15] = BitOr(channelDataWrite[15], 0x80);
                     }
                     if (busyData[channelNumber] == 1)
                     {
-                        channelDataWrite[15] = BitOr(channelDataWrite[15], Convert.ToByte("01", 16));
+                        channelDataWrite[15] = BitOr(channelDataWrite[15], 0x01);
                     }
-                    channelDataWrite[16] = (byte)rogerData[channelNumber];
+                    channelDataWrite[16] = rogerData[channelNumber];
                 }
         }
 
